@@ -69,6 +69,7 @@ namespace FixedLength
 
         public void Write(string locationId, string value)
         {
+            Modify(_ => value, locationId);
         }
 
         public void Process(string input)
