@@ -101,9 +101,9 @@ namespace FixedLength
                 // columns never move.
                 string toModify = _fixedLengthObject.ToString().Substring(startIndex, subStrLength);
                 _fixedLengthObject.Remove(startIndex, subStrLength);
-                // PadRight only lengthens, so a result longer than the field grows the report and
-                // shifts every later column; a shorter one is filled with spaces.
-                string modified = func.Invoke(toModify).PadRight(subStrLength,' ');
+                // The result is filled with spaces or cut to the field's width, so later columns
+                // never move either.
+                string modified = func.Invoke(toModify).PadRight(subStrLength,' ').Substring(0, subStrLength);
                 _fixedLengthObject.Insert(startIndex, modified);
             }
         }

@@ -36,7 +36,7 @@ namespace FixedLength.Tests
         }
 
         [Fact]
-        public void ModifyPadsAShorterResultAndKeepsTheOriginal()
+        public void ModifyFitsTheResultToTheFieldAndKeepsTheOriginal()
         {
             var report = Report("qty:7:11", "tail:12:15");
             report.Parse(Line);
@@ -45,6 +45,8 @@ namespace FixedLength.Tests
             Assert.Equal("NAME1 42   END", report.ToString());
             Assert.Equal("END", report.Read("tail"));
             Assert.Equal(Line, report.OriginalString);
+            report.Modify(v => "123456", "qty");
+            Assert.Equal("NAME1 1234 END", report.ToString());
         }
 
         [Fact]
