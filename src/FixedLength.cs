@@ -56,7 +56,7 @@ namespace FixedLength
             // An unknown location id yields an empty string rather than an error.
             if (Locations.ContainsKey(locationId))
             {
-                var location = (FixedLengthLocation)Locations[locationId];
+                var location = Locations[locationId];
                 // Start and end are 1-based, and the end column is excluded: start "3" and end "7"
                 // give indices 2 to 6, a length of 4, which is columns 3 to 6. int.Parse throws on
                 // non-numeric bounds, and Substring throws past the text's end.
@@ -93,7 +93,7 @@ namespace FixedLength
             // An unknown location id leaves the report unchanged.
             if (Locations.ContainsKey(locationId))
             {
-                var location = (FixedLengthLocation)Locations[locationId];
+                var location = Locations[locationId];
                 int startIndex = int.Parse(location.startIndex) - 1;//based 1 to based 0 conversion
                 int endIndex = int.Parse(location.endIndex) - 1;
                 int subStrLength = endIndex - startIndex;
